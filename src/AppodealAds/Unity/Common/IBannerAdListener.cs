@@ -1,0 +1,16 @@
+namespace AppodealAds.Unity.Common
+{
+    /// <summary>
+    /// Callbacks for the banner ad lifecycle, from load through click.
+    /// </summary>
+    public interface IBannerAdListener
+    {
+        void onBannerLoaded();
+
+        void onBannerFailedToLoad();
+
+        void onBannerShown();
+
+        void onBannerClicked();
+    }
+}
