@@ -77,11 +77,17 @@ public class menu : MonoBehaviour
 
     public static void AuthenticateToGameCenter()
     {
+        Social.localUser.Authenticate((bool success) =>
+        {
+
+        });
     }
 
 
     public static void ReportScore(long score, string leaderboardID)
     {
+        Social.ReportScore(score, leaderboardID, success => {
+        });
     }
 
     /// <summary>
