@@ -87,12 +87,40 @@ public class Scene
         Console.WriteLine("showing: " + string.Join(" ", panels.Where(o => o.activeSelf).Select(o => o.name))
             + " | banner " + (Appodeal.bannerShown ? "up" : "down") + " | sound icon " + m.SoundIm.sprite.texture.name);
         Console.WriteLine("weapon " + m.weapon.sprite.texture.name + " | background " + m.fon.sprite.texture.name);
-        Console.WriteLine("store:" + string.Concat(m.rect.GetComponentsInChildren<Button>(true).Select(b => " " + b.name
-            + "=" + b.GetComponent<Image>().sprite.texture.name
-            + (b.GetComponentsInChildren<Transform>(true)[1].gameObject.activeSelf ? ",owned" : "")
-            + (b.GetComponent<Image>().color.g == 0 ? ",chosen" : ""))));
-        Quaternion q = m.sensor.transform.localRotation;
-        Console.WriteLine("pointer " + (2 * Math.Atan2(q.z, q.w) * 180 / Math.PI).ToString("0.0"));
+        Button[] items = m.rect.GetComponentsInChildren<Button>(true);
+        Console.WriteLine("store:" + string.Concat(Enumerable.Range(0, items.Length).Select(i => " " + items[i].name
+            + "=" + items[i].GetComponent<Image>().sprite.texture.name + (Owned(i) ? ",owned" : "") + (Chosen(i) ? ",chosen" : ""))));
+        Console.WriteLine("pointer " + PointerAngle().ToString("0.0"));
+    }
+
+    /// <summary>
+    /// Whether store button N shows its owned mark.
+    /// </summary>
+    public bool Owned(int index)
+    {
+        return Item(index).GetComponentsInChildren<Transform>(true)[1].gameObject.activeSelf;
+    }
+
+    /// <summary>
+    /// Whether store button N is highlighted as the chosen one.
+    /// </summary>
+    public bool Chosen(int index)
+    {
+        return Item(index).GetComponent<Image>().color.g == 0;
+    }
+
+    /// <summary>
+    /// The pointer's angle in degrees.
+    /// </summary>
+    public float PointerAngle()
+    {
+        Quaternion q = menu.sensor.transform.localRotation;
+        return (float)(2 * Math.Atan2(q.z, q.w) * 180 / Math.PI);
+    }
+
+    private Button Item(int index)
+    {
+        return menu.rect.GetComponentsInChildren<Button>(true)[index];
     }
 
     private static T Add<T>(string name) where T : Component, new()

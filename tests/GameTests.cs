@@ -68,21 +68,6 @@ public class GameTests : IDisposable
         return m.GetComponentsInChildren<AudioSource>(true).First(a => a.clip == clip).isPlaying;
     }
 
-    private Button Item(int index)
-    {
-        return m.rect.GetComponentsInChildren<Button>(true)[index];
-    }
-
-    private bool Owned(int index)
-    {
-        return Item(index).GetComponentsInChildren<Transform>(true)[1].gameObject.activeSelf;
-    }
-
-    private bool Chosen(int index)
-    {
-        return Item(index).GetComponent<Image>().color.g == 0;
-    }
-
     private int Count(string text)
     {
         return output.ToString().Split('\n').Count(l => l.Contains(text));
@@ -110,12 +95,6 @@ public class GameTests : IDisposable
         GB.finger = 0;
     }
 
-    private float Angle()
-    {
-        Quaternion q = m.sensor.transform.localRotation;
-        return (float)(2 * Math.Atan2(q.z, q.w) * 180 / Math.PI);
-    }
-
     [Fact]
     public void LaunchWithoutSaveWritesDefaultAndPlaysMusic()
     {
@@ -139,9 +118,9 @@ public class GameTests : IDisposable
         Assert.False(Playing(m.main_sound));
         Assert.Equal("w2", m.weapon.sprite.texture.name);
         Assert.Equal("fon5", m.fon.sprite.texture.name);
-        Assert.True(Owned(2) && Owned(5) && Chosen(2) && Chosen(5));
-        Assert.False(Owned(0) || Chosen(0) || Chosen(3));
-        Assert.Equal("fon_w", Item(2).GetComponent<Image>().sprite.texture.name);
+        Assert.True(scene.Owned(2) && scene.Owned(5) && scene.Chosen(2) && scene.Chosen(5));
+        Assert.False(scene.Owned(0) || scene.Chosen(0) || scene.Chosen(3));
+        Assert.Equal("fon_w", m.rect.GetComponentsInChildren<Image>(true)[2].sprite.texture.name);
     }
 
     [Fact]
@@ -208,7 +187,7 @@ public class GameTests : IDisposable
         for (int i = 0; i < angles.Length; i++)
         {
             Engine.Frame();
-            angles[i] = Angle();
+            angles[i] = scene.PointerAngle();
         }
         Assert.Equal(10, angles[0], 3);
         Assert.Equal(170, angles.Max(), 3);
@@ -272,7 +251,7 @@ public class GameTests : IDisposable
         Assert.Empty(GameObject.FindGameObjectsWithTag("Respawn"));
         Assert.Equal(10, m.nog.mass);
         Assert.Equal(0.7f, m.speed);
-        Assert.Equal(0, Angle(), 3);
+        Assert.Equal(0, scene.PointerAngle(), 3);
 
         Die(2);
         m.Restart();
@@ -298,8 +277,8 @@ public class GameTests : IDisposable
         m.OpenStore();
         Assert.True(m.StoreMenu.activeSelf);
         m.StoreOpen(1);
-        Assert.True(Owned(1) && Chosen(1) && Chosen(3));
-        Assert.False(Chosen(0));
+        Assert.True(scene.Owned(1) && scene.Chosen(1) && scene.Chosen(3));
+        Assert.False(scene.Chosen(0));
         Assert.Equal("w1", m.weapon.sprite.texture.name);
         Wait(1.1f);
         Assert.Equal("700", m.Money.text);
@@ -312,14 +291,14 @@ public class GameTests : IDisposable
         Assert.Equal("200", m.Money.text);
         m.StoreOpen(1);
         Assert.Equal("w1", m.weapon.sprite.texture.name);
-        Assert.True(Chosen(1));
-        Assert.False(Chosen(2));
+        Assert.True(scene.Chosen(1));
+        Assert.False(scene.Chosen(2));
         Assert.Equal(1, Saved().w);
 
         m.StoreOpen(4);
         Wait(1.1f);
         Assert.Equal("200", m.Money.text);
-        Assert.False(Owned(4));
+        Assert.False(scene.Owned(4));
         Assert.Equal("fon3", m.fon.sprite.texture.name);
         m.CloseStore();
         Assert.False(m.StoreMenu.activeSelf);
