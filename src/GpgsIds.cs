@@ -1,6 +1,5 @@
 /// <summary>
-/// Achievement and leaderboard ids. menu.cs types the leaderboard_leaderboard value as a literal
-/// string, so a change here must be repeated there.
+/// Achievement and leaderboard ids.
 /// </summary>
 public static class GPGSIds
 {

@@ -208,7 +208,7 @@ public class menu : MonoBehaviour
 
     public void ShowLeaderboard()
     {
-        ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+        ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(GPGSIds.leaderboard_leaderboard);
 
         if (GB.sound == 0)
         {
@@ -495,7 +495,7 @@ public class menu : MonoBehaviour
 
         Invoke("Save", int.Parse(Score.text) * 0.05f);
 
-        Social.ReportScore(int.Parse(Score.text), "YOUR_LEADERBOARD_ID", success => {
+        Social.ReportScore(int.Parse(Score.text), GPGSIds.leaderboard_leaderboard, success => {
         });
 
         // Eleven steps of 0.1 over about one second bring the music volume down to zero.

@@ -350,9 +350,9 @@ public class GameTests : IDisposable
     public void ReportScoreKeepsTheBestOnTheLeaderboard()
     {
         Launch();
-        menu.ReportScore(7, "YOUR_LEADERBOARD_ID");
-        menu.ReportScore(5, "YOUR_LEADERBOARD_ID");
+        menu.ReportScore(7, GPGSIds.leaderboard_leaderboard);
+        menu.ReportScore(5, GPGSIds.leaderboard_leaderboard);
         m.ShowLeaderboard();
-        Assert.Equal(1, Count("YOUR_LEADERBOARD_ID: best 7"));
+        Assert.Equal(1, Count(GPGSIds.leaderboard_leaderboard + ": best 7"));
     }
 }
