@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using AppodealAds.Unity.Api;
 using UnityEngine;
 
 /// <summary>
@@ -38,6 +39,8 @@ public static class Program
                     case "sound": m.SoundOffOn(); break;
                     case "restart": m.Restart(); break;
                     case "x2": m.Ads2x(); break;
+                    case "watch": Appodeal.CloseRewardedVideo(true); break;
+                    case "skip": Appodeal.CloseRewardedVideo(false); break;
                     case "leaderboard": m.ShowLeaderboard(); break;
                     case "noads": scene.purchases.BuyNonConsumable(0); break;
                     case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;

@@ -85,7 +85,8 @@ public class Scene
         GameObject[] panels = { m.TapToPlay, m.Dead, m.StoreMenu, m.Ads2xButton };
         Console.WriteLine("Score " + m.Score.text + " | " + m.Best.text + " | Money " + m.Money.text);
         Console.WriteLine("showing: " + string.Join(" ", panels.Where(o => o.activeSelf).Select(o => o.name))
-            + " | banner " + (Appodeal.bannerShown ? "up" : "down") + " | sound icon " + m.SoundIm.sprite.texture.name);
+            + " | banner " + (Appodeal.bannerShown ? "up" : "down")
+            + (Appodeal.rewardedVideoShown ? " | rewarded video up" : "") + " | sound icon " + m.SoundIm.sprite.texture.name);
         Console.WriteLine("weapon " + m.weapon.sprite.texture.name + " | background " + m.fon.sprite.texture.name);
         Button[] items = m.rect.GetComponentsInChildren<Button>(true);
         Console.WriteLine("store:" + string.Concat(Enumerable.Range(0, items.Length).Select(i => " " + items[i].name

@@ -12,7 +12,7 @@ using AppodealAds.Unity.Api;
 using AppodealAds.Unity.Common;
 
 
-public class menu : MonoBehaviour
+public class menu : MonoBehaviour, IRewardedVideoAdListener
 {
     private bool isAuthenticatedToGameCenter;
     public Animation anim_udar;
@@ -128,6 +128,7 @@ public class menu : MonoBehaviour
         Appodeal.disableLocationPermissionCheck();
         Appodeal.setSmartBanners(true);
         Appodeal.confirm(Appodeal.SKIPPABLE_VIDEO);
+        Appodeal.setRewardedVideoCallbacks(this);
         Appodeal.initialize(key, Appodeal.INTERSTITIAL | Appodeal.NON_SKIPPABLE_VIDEO | Appodeal.BANNER);
         if (PurchaseManager.CheckBuyState("no_ads"))
         {
@@ -512,8 +513,7 @@ public class menu : MonoBehaviour
     }
 
     /// <summary>
-    /// Grants the score again as coins, which doubles the round's payout. The button hides once the
-    /// count-up ends.
+    /// Shows a rewarded video; the coins come only when it has been watched to the end.
     /// </summary>
     public void Ads2x()
     {
@@ -521,13 +521,21 @@ public class menu : MonoBehaviour
         {
             print("2X");
             Appodeal.show(Appodeal.REWARDED_VIDEO);
-            for (int i = 0; i < int.Parse(Score.text); i++)
-            {
-                Invoke("addMoney", i * 0.05f);
-            }
-            Invoke("Save", int.Parse(Score.text) * 0.05f);
-            Invoke("Ads2xOff", int.Parse(Score.text) * 0.05f);
         }
+    }
+
+    /// <summary>
+    /// Grants the score again as coins, which doubles the round's payout. The button hides at once,
+    /// so one round's coins are doubled once.
+    /// </summary>
+    public void onRewardedVideoFinished(double amount, string name)
+    {
+        Ads2xOff();
+        for (int i = 0; i < int.Parse(Score.text); i++)
+        {
+            Invoke("addMoney", i * 0.05f);
+        }
+        Invoke("Save", int.Parse(Score.text) * 0.05f);
     }
 
     void DestroyAll(string tag)

@@ -25,7 +25,7 @@ public class GameTests : IDisposable
         Application.persistentDataPath = folder;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         GB.ads = GB.sound = GB.dead = GB.start = GB.nagal = GB.finger = GB.fingerb = 0;
-        Appodeal.bannerShown = false;
+        Appodeal.bannerShown = Appodeal.rewardedVideoShown = false;
         Console.SetOut(output);
     }
 
@@ -220,23 +220,31 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void DoubleCoinsOnlyOnline()
+    public void DoubleCoinsOnlyOnlineOnceForAWatchedVideo()
     {
         Launch();
         Die(3);
-        Wait(0.2f);
+        Wait(1);
         Application.internetReachability = NetworkReachability.NotReachable;
         m.Ads2x();
+        Appodeal.CloseRewardedVideo(true);
         Wait(0.2f);
         Assert.Equal("3", m.Money.text);
         Assert.True(m.Ads2xButton.activeSelf);
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         m.Ads2x();
         Assert.Equal(1, Count("REWARDED_VIDEO"));
+        Appodeal.CloseRewardedVideo(false);
+        Wait(0.2f);
+        Assert.Equal("3", m.Money.text);
+        Assert.True(m.Ads2xButton.activeSelf);
+        m.Ads2x();
+        m.Ads2x();
+        Appodeal.CloseRewardedVideo(true);
+        Assert.False(m.Ads2xButton.activeSelf);
         Wait(0.2f);
         Assert.Equal("6", m.Money.text);
         Assert.Equal(6, Saved().money);
-        Assert.False(m.Ads2xButton.activeSelf);
     }
 
     [Fact]
