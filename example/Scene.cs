@@ -28,7 +28,7 @@ public class Scene
         Scene scene = new Scene();
         menu m = scene.menu = Add<menu>("menu");
         m.anim_canvas = Add<Animator>("Canvas");
-        m.anim_canvas.playbackTime = 1;
+        m.anim_canvas.stateLengths["StartGameBack"] = 1;
         m.anim_udar = Add<Animation>("udar");
         m.sensor = new GameObject("sensor");
         m.Dead = Hidden("Dead");

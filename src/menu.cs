@@ -97,8 +97,10 @@ public class menu : MonoBehaviour, IRewardedVideoAdListener
     private IEnumerator start_anim()
     {
         anim_canvas.Play("StartGameBack");
-        // Waits out the canvas animation so a tap during it cannot start the round early.
-        yield return new WaitForSeconds(anim_canvas.playbackTime);
+        // Waits out the canvas animation so a tap during it cannot start the round early. The
+        // animator enters the state a frame after Play.
+        yield return null;
+        yield return new WaitForSeconds(anim_canvas.GetCurrentAnimatorStateInfo(0).length);
         taptostart = 1;
     }
 

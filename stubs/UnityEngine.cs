@@ -337,11 +337,28 @@ namespace UnityEngine
 
     public class Animator : Component
     {
-        public float playbackTime;
+        /// <summary>
+        /// Each state's clip length in seconds, as its controller holds it.
+        /// </summary>
+        public Dictionary<string, float> stateLengths = new Dictionary<string, float>();
+        private string state = "";
 
         public void Play(string stateName)
         {
+            state = stateName;
         }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            float length;
+            stateLengths.TryGetValue(state, out length);
+            return new AnimatorStateInfo { length = length };
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        public float length;
     }
 
     public class Texture2D : Object
